@@ -1,0 +1,2 @@
+// 全局应用
+Serve.Run(RunOptions.Default.WithArgs(args));

@@ -1,0 +1,80 @@
+using Furion.DatabaseAccessor;
+using Furion.DependencyInjection;
+using FenroRix.Altetro.Common;
+using FenroRix.BrideTro.Core;
+using Microsoft.EntityFrameworkCore;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace FenroRix.BrideTro.Application
+{
+    public class SystemService : ISystemService , Furion.DependencyInjection.IScoped,IPrivateDependency
+    {
+        private IRepository<AppSetting> dx;
+
+        public SystemService(IRepository<AppSetting> repository)
+        {
+            dx = repository;
+        }
+        public async Task<List<AppSetting>> GetAppSettingAsync()
+        {
+            return await dx.AsQueryable().ToListAsync();
+        }
+        public async Task SaveStoreIdAsync(Guid id)
+        {
+            var data = id.ToString().ToLower();
+            // Each setting type is kept as a single row, found by its type.
+            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.StoreId);
+            if(line == null)
+            {
+                line = new AppSetting()
+                {
+                    Id = Guid.NewGuid(),
+                    Type = ClientSettingType.StoreId,
+                    Data = data
+                };
+                // The first save inserts the row and returns without updating UpdatedTime.
+                await dx.InsertNowAsync(line);
+                return;
+            }
+            // The id is compared in lower case, so the same id in another case writes nothing.
+            if(data == line.Data)
+            {
+                return;
+            }
+            line.Data = data;
+            line.UpdatedTime = DateTimeOffset.Now;
+
+            await dx.SaveNowAsync();
+        }
+        /// <summary>
+        /// Stores the context as JSON in a single row; an unchanged JSON string skips the write and
+        /// keeps UpdatedTime.
+        /// </summary>
+        public async Task SaveContextDataAsync(ContextDataDto dto)
+        {
+            var data = dto.ToJson();
+            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.ContextData);
+            if (line == null)
+            {
+                line = new AppSetting()
+                {
+                    Id = Guid.NewGuid(),
+                    Type = ClientSettingType.ContextData,
+                    Data = data
+                };
+                await dx.InsertNowAsync(line);
+                return;
+            }
+            if (data == line.Data)
+            {
+                return;
+            }
+            line.Data = data;
+            line.UpdatedTime = DateTimeOffset.Now;
+
+            await dx.SaveNowAsync();
+        }
+    }
+}
