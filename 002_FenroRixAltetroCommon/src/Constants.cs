@@ -86,7 +86,12 @@ public enum ClientSettingType
     /// <summary>
     /// 消息提示开关
     /// </summary>
-    MessagePrompt
+    MessagePrompt,
+
+    /// <summary>
+    /// 语音通知设置
+    /// </summary>
+    VoiceSetting
 }
 
 /// <summary>
@@ -832,7 +837,12 @@ public enum PrintMode
     /// 外卖单
     /// </summary>
     [Description("外卖单")]
-    TakeOut
+    TakeOut,
+    /// <summary>
+    /// 打包标签
+    /// </summary>
+    [Description("打包标签")]
+    PackingLabel
 }
 
 /// <summary>
@@ -1048,6 +1058,16 @@ public enum StoreOrderGoodStatus
     /// 顾客加菜
     /// </summary>
     UserAdded = 64,
+
+    /// <summary>
+    /// 退菜中
+    /// </summary>
+    Canceling = 128,
+
+    /// <summary>
+    /// 制作中
+    /// </summary>
+    Handling = 256,
     
     /// <summary>
     /// 累计商品

@@ -20,8 +20,8 @@ namespace FenroRix.Altetro.Common
             // gives null if the generic arguments do not match it.
             if (content is PrintContentDto<StoreOrderDto> contentDto)
             {
-                // Bill printers always get the front-desk receipt, whatever the mode.
-                if (printer.Type == PrinterType.Bill)
+                // Front printers always get the front-desk receipt, whatever the mode.
+                if (printer.Type == PrinterType.Front)
                 {
                     return new StorePrintReception(printer, contentDto) as PrintBase<T, TGood>;
                 }
@@ -44,7 +44,7 @@ namespace FenroRix.Altetro.Common
                     good.ActualCost = good.Price;
                 });
 
-                if (printer.Type == PrinterType.Bill)
+                if (printer.Type == PrinterType.Front)
                 {
                     return new OutOrderPrintReception(printer, dto) as PrintBase<T, TGood>;
                 }
@@ -67,7 +67,7 @@ namespace FenroRix.Altetro.Common
                     good.ActualCost = good.Price;
                 });
 
-                if (printer.Type == PrinterType.Bill)
+                if (printer.Type == PrinterType.Front)
                 {
                     return new PlatformOrderPrintReception(printer, orderDto) as PrintBase<T, TGood>;
                 }
