@@ -26,7 +26,7 @@ namespace FenroRix.BrideTro.Application
             // the Redis bus and nothing plays here.
             if(GlobalData.VoiceSetting != null && GlobalData.VoiceSetting.DeviceType == NotifyDeviceType.Cashier.ToString())
             {
-                RedisBus.NotifyCashier.Publish(new RedisMessageDto(RedisNotifyType.PlayMusic, new { Type = MediaType.StoreOrder.ToString(), Data = dto }));
+                RedisBus.NotifyCashier.Publish(new RedisMessageDto(RedisNotifyType.VoiceNotify, new { Type = MediaType.StoreOrder.ToString(), Data = dto }));
                 return;
             }
             var path = Path.Combine(AppContext.BaseDirectory, "asserts", "1.mp3");
@@ -64,7 +64,7 @@ namespace FenroRix.BrideTro.Application
         {
             if (GlobalData.VoiceSetting != null && GlobalData.VoiceSetting.DeviceType == NotifyDeviceType.Cashier.ToString())
             {
-                RedisBus.NotifyCashier.Publish(new RedisMessageDto(RedisNotifyType.PlayMusic, new { Type = type.ToString() }));
+                RedisBus.NotifyCashier.Publish(new RedisMessageDto(RedisNotifyType.VoiceNotify, new { Type = type.ToString() }));
                 return;
             }
             // The file name comes from the enum name, so each MediaType value needs a matching

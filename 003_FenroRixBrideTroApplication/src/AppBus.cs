@@ -115,7 +115,7 @@ public class AppBus : IEventSubscriber, ISingleton
         var order = dto.Adapt<StoreOrder>();
         var lo = GetOrder(order.Id);
         // A finished order is final. Later server changes must not overwrite it.
-        if (lo is { OrderStatus: StoreOrderStatus.Finished })
+        if (lo is { OrderStatus: StoreOrderStatus.Settled })
         {
             return;
         }
@@ -143,7 +143,7 @@ public class AppBus : IEventSubscriber, ISingleton
 
         var order = dto.Adapt<StoreOrder>();
         var lo = GetOrder(order.Id);
-        if (lo is { OrderStatus: StoreOrderStatus.Finished })
+        if (lo is { OrderStatus: StoreOrderStatus.Settled })
         {
             return;
         }
@@ -174,7 +174,7 @@ public class AppBus : IEventSubscriber, ISingleton
             var on = await repo.FirstOrDefaultAsync(a => a.Id == dto.Id);
             // Marking the order Finished makes later ServiceOrderChange and ServiceOrderSubmit
             // events for it be ignored.
-            on.OrderStatus = StoreOrderStatus.Finished;
+            on.OrderStatus = StoreOrderStatus.Settled;
             // With no pay time, the stamp is 0.
             on.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
             await repo.SaveNowAsync();
@@ -205,14 +205,14 @@ public class AppBus : IEventSubscriber, ISingleton
             uu.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
             // Applies when the stored order is Used and the incoming status shares a bit with 65.
             // The stored status and local details are kept.
-            if (uu.OrderStatus == StoreOrderStatus.Used && ((int)order.OrderStatus & 65) > 0)
+            if (uu.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & 65) > 0)
             {
                 HandleLocalDto(uu, dto);
             }
             else
             {
                 // A New incoming status never overwrites the status carried in the dto.
-                if (order.OrderStatus != StoreOrderStatus.New)
+                if (order.OrderStatus != StoreOrderStatus.Ordering)
                 {
                     dto.OrderStatus = order.OrderStatus;
                 }
@@ -343,13 +343,13 @@ public class AppBus : IEventSubscriber, ISingleton
         {
             goods.ForEach(good =>
             {
-                if (good.Status == StoreOrderGoodStatus.Unhandle)
+                if (good.Status == StoreOrderGoodStatus.Ordering)
                 {
-                    good.Status = StoreOrderGoodStatus.Confirmed;
+                    good.Status = StoreOrderGoodStatus.Ordered;
                 }
                 else if (good.Status == StoreOrderGoodStatus.Canceling)
                 {
-                    good.Status = StoreOrderGoodStatus.Canceled;
+                    good.Status = StoreOrderGoodStatus.Returned;
                 }
             });
         }
@@ -431,7 +431,7 @@ public class AppBus : IEventSubscriber, ISingleton
             else
             {
                 // An item already Handling locally is not set back to Unhandle by the server copy.
-                if (fd.Status == StoreOrderGoodStatus.Handling && good.Status == StoreOrderGoodStatus.Unhandle)
+                if (fd.Status == StoreOrderGoodStatus.Handling && good.Status == StoreOrderGoodStatus.Ordering)
                 {
                     good.Status = StoreOrderGoodStatus.Handling;
                 }
@@ -442,7 +442,7 @@ public class AppBus : IEventSubscriber, ISingleton
         {
             // Local items that are still Unhandle and missing from the server copy are dropped.
             // Items in any other status are kept.
-            if (good.Status != StoreOrderGoodStatus.Unhandle)
+            if (good.Status != StoreOrderGoodStatus.Ordering)
             {
                 return;
             }

@@ -1,6 +1,6 @@
 using Furion.DynamicApiController;
 using FenroRix.Altetro.Common;
-using FenroRix.Altetro.Common.RedisBus;
+using static FenroRix.Altetro.Common.RedisBus;
 using FenroRix.BrideTro.Application.Dtos;
 using FenroRix.BrideTro.Application.Tasks;
 using FenroRix.BrideTro.Core;
@@ -98,7 +98,7 @@ namespace FenroRix.BrideTro.Application
         {
             await dp.SaveVoiceSettingAsync(dto);
             GlobalData.SetVoiceSetting(dto);
-            await NotifyCashier.PublishAsync(new RedisMessageDto(RedisNotifyType.VoiceSetting, dto));
+            await NotifyCashier.PublishAsync(new RedisMessageDto(RedisNotifyType.VoiceSettingUpdate, dto));
         }
     }
 }

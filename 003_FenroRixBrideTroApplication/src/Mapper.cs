@@ -1,9 +1,11 @@
+using FenroRix.Altetro.Common;
+using FenroRix.BrideTro.Core;
 using Mapster;
 
 namespace FenroRix.BrideTro.Application
 {
     /// <summary>
-    /// Mapster registration hook; no custom mappings are registered yet.
+    /// Mapster registration hook, scanned at start; a stored order keeps its whole dto as JSON in Data.
     /// </summary>
     public class Mapper : IRegister
     {
@@ -13,6 +15,7 @@ namespace FenroRix.BrideTro.Application
 
         public void Register(TypeAdapterConfig config)
         {
+            config.ForType<StoreOrderDto, StoreOrder>().Map(dest => dest.Data, src => src.ToJson());
         }
     }
 }

@@ -8,7 +8,6 @@ using FenroRix.BrideTro.Application.Dtos;
 using Microsoft.Extensions.Caching.Distributed;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Microsoft.OpenApi.Extensions;
 
 using System;
 using System.Collections.Generic;
@@ -109,7 +108,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
             var dto = (SwitchJobDto)context.Source.Payload;
             
             // Handover slips go only to active receipt printers.
-            var printers = GlobalData.Context.Printers.Where(p => p.Status == PrinterStatus.On && p.Type == PrinterType.Receipt);
+            var printers = GlobalData.Context.Printers.Where(p => p.Status == PrinterStatus.Normal && p.Type == PrinterType.Front);
             if (!dto.CachierName.IsEmpty())
             {
                 // When a cashier name is given, printers bound to that cashier (case-insensitive)
@@ -189,10 +188,10 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
 
         // Tagged dishes are forwarded for label printing only when kitchen printing is requested
         // and the mode is not PackingLabel. This runs while the printer tasks are still in flight.
-        if (content.Method.HasFlag(PrintMethod.Kitchen)
+        if (content.Method.HasFlag(PrintMethod.Background)
             && content.Mode != PrintMode.PackingLabel)
         {
-            var tagSetting = GlobalData.Context.Dictionaries.FirstOrDefault(a => a.Group == DataDicGroup.KitchenTag.ToString());
+            var tagSetting = GlobalData.Context.Dictionaries.FirstOrDefault(a => a.Group == DataDicGroup.TagPrint.ToString());
             
             if(tagSetting != null)
             {
@@ -203,7 +202,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
                     {
                         // Only goods whose id is in the KitchenTag options are forwarded, and
                         // refunded store-order goods are left out.
-                        var goods = so.Goods.Where(a=>options.Any(b=>b.Id == a.GoodId)).Where(a => a.Status != StoreOrderGoodStatus.Refund);
+                        var goods = so.Goods.Where(a=>options.Any(b=>b.Id == a.GoodId)).Where(a => a.Status != StoreOrderGoodStatus.Returned);
                         if (goods.Any())
                         {
                             // A JSON round trip gives a separate copy, so replacing Goods does not
@@ -215,7 +214,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
                    
                     } else if(content.Content is OutOrderDto o)
                     {
-                        var goods = o.Goods.Where(a => options.Any(b => b.Id == a.GoodId)).Where(a => a.Status != OutOrderGoodStatus.退款.ToString());
+                        var goods = o.Goods.Where(a => options.Any(b => b.Id == a.GoodId)).Where(a => a.Status != OutOrderGoodStatus.Refunded.ToString());
                         if (goods.Any())
                         {
                             var order = o.ToJson().ToObject<OutOrderDto>();
@@ -250,15 +249,15 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
 
     private List<PrinterDto> GetPrinters<T>(PrintContentDto<T> content) where T : class
     {
-        var printers = GlobalData.Context.Printers.Where(a => a.Status == PrinterStatus.On);
+        var printers = GlobalData.Context.Printers.Where(a => a.Status == PrinterStatus.Normal);
 
         if (content.Content is StoreOrderDto order)
         {
-            printers = printers.Where(a => a.Scope.HasFlag(Altetro.Common.PrintScope.StoreOrder));
+            printers = printers.Where(a => a.Scope.HasFlag(Altetro.Common.PrinterScope.In));
             var deskId = order.DeskId.ToString().ToLower();
             // Receipt printers with a non-empty desk list that lacks this order's desk id
             // (lower-cased) are excluded. Printers with no desk list print for every desk.
-            var nobinds = printers.Where(a => a.Type == PrinterType.Receipt).Where(printer => printer.Info.DeskIds is { Length: > 0 } && !printer.Info.DeskIds.Contains(deskId));
+            var nobinds = printers.Where(a => a.Type == PrinterType.Front).Where(printer => printer.Info.DeskIds is { Length: > 0 } && !printer.Info.DeskIds.Contains(deskId));
             if (nobinds.Any())
             {
                 printers = printers.Where(a => !nobinds.Contains(a));
@@ -267,18 +266,18 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
         }
         else if (content.Content is OutOrderDto)
         {
-            printers = printers.Where(a => a.Scope.HasFlag(Altetro.Common.PrintScope.OutOrder));
+            printers = printers.Where(a => a.Scope.HasFlag(Altetro.Common.PrinterScope.Out));
         }
 
         // An exact match on Method narrows the list to one printer type. A combined flag value
         // matches neither branch, so both receipt and kitchen printers are kept.
-        if (content.Method == PrintMethod.Cachier)
+        if (content.Method == PrintMethod.Reception)
         {
-            printers = printers.Where(a => a.Type == PrinterType.Receipt);
+            printers = printers.Where(a => a.Type == PrinterType.Front);
         }
-        else if (content.Method == PrintMethod.Kitchen)
+        else if (content.Method == PrintMethod.Background)
         {
-            printers = printers.Where(a => a.Type == PrinterType.Kitchen);
+            printers = printers.Where(a => a.Type == PrinterType.Behind);
         }
 
         // 如果有收银员名称
@@ -287,7 +286,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
             // Kitchen printers always pass the cashier filter. Receipt printers pass if they have
             // no cashier or the trimmed name matches, case-sensitive here, unlike the handover
             // filter.
-            printers = printers.Where(a => a.Info.CachierName.IsEmpty() || a.Info.CachierName.Trim() == content.CashierName.Trim() || a.Type == PrinterType.Kitchen);
+            printers = printers.Where(a => a.Info.CachierName.IsEmpty() || a.Info.CachierName.Trim() == content.CashierName.Trim() || a.Type == PrinterType.Behind);
         }
 
         return printers.ToList();

@@ -23,8 +23,8 @@ internal class StartUpTask : BackgroundService
         await Task.Delay(5000, stoppingToken);
         var service = Furion.App.GetService<ISystemService>();
         var settings = await service.GetAppSettingAsync();
-        var storeId = settings.FirstOrDefault(a => a.Type == ClientSettingType.StoreNo)?.Data;
-        var contextSetting = settings.FirstOrDefault(a => a.Type == ClientSettingType.StoreSetting);
+        var storeId = settings.FirstOrDefault(a => a.Type == ClientSettingType.StoreId)?.Data;
+        var contextSetting = settings.FirstOrDefault(a => a.Type == ClientSettingType.DataContext);
         var context = contextSetting?.Data.ToObject<ContextDataDto>();
         var voiceSetting = settings.FirstOrDefault(a => a.Type == ClientSettingType.VoiceSetting)?.Data.ToObject<VoiceNotificationSetting>();
         if (context != null)
@@ -55,12 +55,12 @@ internal class StartUpTask : BackgroundService
             try
             {
                 var serverConfig = await RequestHelper.GetContextDataAsync(Guid.Parse(storeId));
-                if (settings.FirstOrDefault(a => a.Type == ClientSettingType.StoreSetting) == null)
+                if (settings.FirstOrDefault(a => a.Type == ClientSettingType.DataContext) == null)
                 {
                     _ = new AppSetting
                     {
                         Id = Guid.NewGuid(),
-                        Type = ClientSettingType.StoreSetting
+                        Type = ClientSettingType.DataContext
                     };
                 }
 

@@ -55,13 +55,13 @@ namespace FenroRix.BrideTro.Application
         public async Task SaveContextDataAsync(ContextDataDto dto)
         {
             var data = dto.ToJson();
-            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.ContextData);
+            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.DataContext);
             if (line == null)
             {
                 line = new AppSetting()
                 {
                     Id = Guid.NewGuid(),
-                    Type = ClientSettingType.ContextData,
+                    Type = ClientSettingType.DataContext,
                     Data = data
                 };
                 await dx.InsertNowAsync(line);

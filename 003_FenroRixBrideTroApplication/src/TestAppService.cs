@@ -11,8 +11,6 @@ public class TestAppService : IDynamicApiController
     [HttpGet("c")]
     public void C()
     {
-        // The publish task is discarded, so the request returns without waiting for it or seeing
-        // its errors.
-        _ = MQClients.StoreInfo.Publish(Guid.NewGuid());
+        MQClients.StoreInfo.Publish(Guid.NewGuid());
     }
 }

@@ -1,6 +1,6 @@
 using FenroRix.Altetro.Common;
 using System;
-using FenroRix.Altetro.Common.RedisBus;
+using static FenroRix.Altetro.Common.RedisBus;
 using System.Net.Http;
 using System.Threading.Tasks;
 using static System.Net.WebRequestMethods;
