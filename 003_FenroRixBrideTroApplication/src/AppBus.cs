@@ -184,6 +184,24 @@ public class AppBus : IEventSubscriber, ISingleton
         $"订单支付完成 {dto.Id}".LogInformation();
     }
 
+    /// <summary>
+    /// 商城订单接单成功
+    /// </summary>
+    [EventSubscribe(EventBusType.ConfirmOrder)]
+    public async Task ConfirmOrder(EventHandlerExecutingContext context)
+    {
+        await RedisBus.ConfirmOrder.PublishAsync((Guid)context.Source.Payload);
+    }
+
+    /// <summary>
+    /// 完成订单
+    /// </summary>
+    [EventSubscribe(EventBusType.FinishOrder)]
+    public async Task FinishOrder(EventHandlerExecutingContext context)
+    {
+        await RedisBus.FinishOrder.PublishAsync((Guid)context.Source.Payload);
+    }
+
     private async Task SaveOrderAsync(StoreOrder order, StoreOrderDto dto)
     {
         await Scoped.CreateAsync(async (factory, scope) =>

@@ -1,9 +1,11 @@
+using Furion.DatabaseAccessor;
 using Furion.DependencyInjection;
 using Furion.EventBus;
 using Furion.Logging.Extensions;
 
 using FenroRix.Altetro.Common;
 using FenroRix.BrideTro.Application.Dtos;
+using FenroRix.BrideTro.Core;
 
 using Microsoft.Extensions.Caching.Distributed;
 using Microsoft.Extensions.DependencyInjection;
@@ -98,6 +100,29 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
         await Task.CompletedTask;
     }
 
+    [EventSubscribe(EventBusType.PrintStoreOrder)]
+    public async Task PrintStoreOrder(EventHandlerExecutingContext context)
+    {
+        var msg = (PrintStoreOrderDto)context.Source.Payload;
+        // The local order is printed on the receipt printers of the named cashier, as a reprint.
+        await Scoped.CreateAsync(async (factory, scope) =>
+        {
+            var order = await scope.ServiceProvider.GetService<IRepository<StoreOrder>>().FirstOrDefaultAsync(a => a.Id == msg.OrderId);
+            var dto = order.Data.ToObject<StoreOrderDto>();
+            this.Print<StoreOrderDto, StoreOrderGoodDto>(new PrintContentDto<StoreOrderDto>
+            {
+                StoreId = dto.StoreId,
+                StoreName = dto.StoreName,
+                DeskName = dto.DeskName,
+                StaffName = dto.StaffName,
+                Content = dto,
+                Mode = PrintMode.Repeat,
+                Method = PrintMethod.Reception,
+                CashierName = msg.CashierName
+            });
+        });
+    }
+
     [EventSubscribe(EventBusType.SwitchJob)]
     public async Task SwitchJob(EventHandlerExecutingContext context)
     {
@@ -174,7 +199,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
                 {
                     failType = PrintFailType.SwitchJob;
                 }
-                else
+                else if (content.Content is not StoreOrderDto)
                 {
                     // Content types without a matching failure type are only logged and not
                     // recorded.
