@@ -11,6 +11,7 @@ using Mapster;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using RabbitMQ.Client;
 using StackExchange.Redis;
 using Xunit;
 using static FenroRix.Altetro.Common.StoreOrderStatus;
@@ -193,6 +194,26 @@ public class EventJobTests(DeskHost host)
         var id = Guid.NewGuid();
         await Heard("ConfirmOrderEvent", id.ToString(), () => MQClients.ConfirmOrder.Publish(id));
         await Heard("FinishOrderEvent", id.ToString(), () => MQClients.FinishOrder.Publish(id));
+    }
+
+    [Fact]
+    public async Task Play_ForwardedToCashiersWhenTheyAlert()
+    {
+        await host.PostJson("api/client/voice", new { DeviceType = "Cashier", Cashiers = Array.Empty<object>() });
+        await Heard("NotifyCashierEvent", "VoiceNotify", () => host.Client.GetAsync("api/client/play").Wait());
+    }
+
+    [Fact]
+    public async Task TestC_PublishesOnStoreInfoExchange()
+    {
+        using var connection = new ConnectionFactory { HostName = "127.0.0.1" }.CreateConnection();
+        using var channel = connection.CreateModel();
+        var queue = channel.QueueDeclare().QueueName;
+        channel.QueueBind(queue, "storeInfo.exchange", "");
+        await host.Client.GetAsync("api/test/c");
+        BasicGetResult? got = null;
+        await Until(() => Task.FromResult((got = channel.BasicGet(queue, true)) != null));
+        Assert.NotEqual(Guid.Empty, Encoding.UTF8.GetString(got!.Body.Span).ToObject<Guid>());
     }
 
     [Theory]

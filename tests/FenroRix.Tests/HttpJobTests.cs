@@ -2,6 +2,7 @@ using FenroRix.Altetro.Common;
 using FenroRix.BrideTro.Application;
 using FenroRix.BrideTro.Core;
 using Furion.DatabaseAccessor;
+using Furion.Logging.Extensions;
 using Mapster;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -124,6 +125,22 @@ public class HttpJobTests(DeskHost host)
     {
         Assert.False((bool)(await host.GetJson("api/client/needUpgrade"))["data"]!["needUpgrade"]!);
         Assert.Equal("1.0.0", (string?)(await host.GetJson("api/client/cashierVersion"))["data"]);
+        var soft = await File.ReadAllBytesAsync("../stubs/CloudApi/download/client/dorbetor-cashier.exe");
+        Assert.Equal(soft, await host.Client.GetByteArrayAsync("api/client/cashierSoft"));
+    }
+
+    [Fact]
+    public void Logs_InfoAndErrorSinks()
+    {
+        var info = $"info {Guid.NewGuid()}";
+        var error = $"error {{0}} {Guid.NewGuid()}";
+        info.LogInformation();
+        error.LogError();
+        string Log(string sink) => File.ReadAllText($"logs/{DateTimeOffset.Now:yyyy-MM-dd}_{sink}.log");
+        Assert.Contains(info, Log("info"));
+        Assert.Contains(error, Log("info"));
+        Assert.Contains(error, Log("err"));
+        Assert.DoesNotContain(info, Log("err"));
     }
 
     static StoreOrderDto Order(Guid store, Guid? staff, DateTimeOffset pay, StoreOrderStatus status) => new()
