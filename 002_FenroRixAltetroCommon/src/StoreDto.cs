@@ -50,8 +50,12 @@ public class StaffDto : BaseDto
 /// <summary>
 /// 会员
 /// </summary>
-public class AppUserDto
+public class AppUserDto : BaseDto
 {
+    /// <summary>
+    /// 用户昵称
+    /// </summary>
+    public string? UserName { get; set; }
 }
 
 /// <summary>

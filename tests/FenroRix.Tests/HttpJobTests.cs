@@ -103,8 +103,8 @@ public class HttpJobTests(DeskHost host)
     [Fact]
     public async Task Member_FoundOrCloudError()
     {
-        // AppUserDto (Common) declares no fields yet, so only the member object itself comes through.
-        Assert.IsType<JObject>((await host.GetJson("api/client/member/M001"))["data"]!["member"]);
+        var member = (await host.GetJson("api/client/member/M001"))["data"]!["member"]!;
+        Assert.Equal(("5d2f6a10-0000-4000-8000-000000000901", "会员一"), ((string?)member["id"], (string?)member["userName"]));
         var unknown = await host.GetJson("api/client/member/M999");
         Assert.Equal((false, "会员不存在：M999"), ((bool)unknown["succeeded"]!, (string?)unknown["errors"]));
     }
