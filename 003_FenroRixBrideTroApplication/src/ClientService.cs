@@ -55,26 +55,7 @@ namespace FenroRix.BrideTro.Application
         /// </summary>
         public async Task SaveVoiceSettingAsync(VoiceNotificationSetting dto)
         {
-            var data = dto.ToJson();
-            var line = await settings.FirstOrDefaultAsync(a => a.Type == ClientSettingType.VoiceSetting);
-            if (line == null)
-            {
-                await settings.InsertNowAsync(new AppSetting()
-                {
-                    Id = Guid.NewGuid(),
-                    Type = ClientSettingType.VoiceSetting,
-                    Data = data
-                });
-                return;
-            }
-            if (data == line.Data)
-            {
-                return;
-            }
-            line.Data = data;
-            line.UpdatedTime = DateTimeOffset.Now;
-
-            await settings.SaveNowAsync();
+            await SystemService.SaveSettingAsync(settings, ClientSettingType.VoiceSetting, dto.ToJson());
         }
 
         /// <summary>

@@ -23,30 +23,8 @@ namespace FenroRix.BrideTro.Application
         }
         public async Task SaveStoreIdAsync(Guid id)
         {
-            var data = id.ToString().ToLower();
-            // Each setting type is kept as a single row, found by its type.
-            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.StoreId);
-            if(line == null)
-            {
-                line = new AppSetting()
-                {
-                    Id = Guid.NewGuid(),
-                    Type = ClientSettingType.StoreId,
-                    Data = data
-                };
-                // The first save inserts the row and returns without updating UpdatedTime.
-                await dx.InsertNowAsync(line);
-                return;
-            }
             // The id is compared in lower case, so the same id in another case writes nothing.
-            if(data == line.Data)
-            {
-                return;
-            }
-            line.Data = data;
-            line.UpdatedTime = DateTimeOffset.Now;
-
-            await dx.SaveNowAsync();
+            await SaveSettingAsync(dx, ClientSettingType.StoreId, id.ToString().ToLower());
         }
         /// <summary>
         /// Stores the context as JSON in a single row; an unchanged JSON string skips the write and
@@ -54,16 +32,22 @@ namespace FenroRix.BrideTro.Application
         /// </summary>
         public async Task SaveContextDataAsync(ContextDataDto dto)
         {
-            var data = dto.ToJson();
-            var line = await dx.FirstOrDefaultAsync(a => a.Type == ClientSettingType.DataContext);
+            await SaveSettingAsync(dx, ClientSettingType.DataContext, dto.ToJson());
+        }
+
+        internal static async Task SaveSettingAsync(IRepository<AppSetting> dx, ClientSettingType type, string data)
+        {
+            // Each setting type is kept as a single row, found by its type.
+            var line = await dx.FirstOrDefaultAsync(a => a.Type == type);
             if (line == null)
             {
                 line = new AppSetting()
                 {
                     Id = Guid.NewGuid(),
-                    Type = ClientSettingType.DataContext,
+                    Type = type,
                     Data = data
                 };
+                // The first save inserts the row and returns without updating UpdatedTime.
                 await dx.InsertNowAsync(line);
                 return;
             }
