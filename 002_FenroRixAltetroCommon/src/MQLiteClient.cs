@@ -75,7 +75,7 @@ public class MQLiteClient<T>
     
     /// <summary>
     /// Pulls messages one at a time until the queue is empty; with maxData set it stops after
-    /// maxData + 1 messages, because the check runs after each one is handled.
+    /// maxData messages, because the check runs after each one is handled.
     /// </summary>
     public async Task BatchConsume(Func<T, Task> onData, int? maxData = null)
     {
@@ -90,7 +90,7 @@ public class MQLiteClient<T>
         var count = 0;
         while(await this._channel.BasicConsume<T>(this._queue, onData))
         {
-            if (maxData.HasValue && maxData < ++count) {
+            if (maxData.HasValue && maxData <= ++count) {
                 return;
             }
         }

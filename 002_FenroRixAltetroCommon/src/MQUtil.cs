@@ -89,8 +89,13 @@ public static class MQUtil
         MQPara para = new MQPara(eventArgs);
         try {
             // The ack runs once the handler task finishes, whether it succeeded or failed, so
-            // failed messages are not delivered again.
-            action(para).ContinueWith(_ => { ack(); });
+            // failed messages are logged and not delivered again.
+            action(para).ContinueWith(task => {
+                if (task.IsFaulted) {
+                    LoggerHelper.Error(task.Exception!, "receive message fail");
+                }
+                ack();
+            });
         } catch (Exception e) {
             LoggerHelper.Error(e, "receive message fail");
             ack();

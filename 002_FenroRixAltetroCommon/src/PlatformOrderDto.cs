@@ -44,7 +44,7 @@ public class PlatformOrderInfo
     public DateTimeOffset? DeliveryTime { get; set; }
     public string Caution { get; set; }
     public List<PlatformOrderGood> Goods { get; set; }
-    public string BuyerNickName { get; set; }
+    public string TablewareOption { get; set; }
     public int PrintTimes { get; set; }
     public List<PlatformOrderActivity> Activities { get; set; }
     public string RecipientName { get; set; }

@@ -52,7 +52,7 @@ namespace FenroRix.Altetro.Common
             //优惠详情
             PrintActivities();
 
-            LeftRightLine("餐具选项", Order.Info.BuyerNickName, false);
+            LeftRightLine("餐具选项", Order.Info.TablewareOption, false);
 
             // 应收
             PrintFee();

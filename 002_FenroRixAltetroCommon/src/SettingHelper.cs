@@ -123,7 +123,7 @@ public static class SettingHelper
             // Only file names containing "setting" are loaded, whatever their case; other JSON
             // files are ignored.
             if (a.Contains("setting", StringComparison.CurrentCultureIgnoreCase)) {
-                builder.AddJsonFile(a);
+                builder.AddJsonFile(Path.GetFullPath(a));
             }
         }
         return builder.Build();

@@ -22,7 +22,7 @@ namespace FenroRix.Altetro.Common
             Add("餐桌：" + PrintOption.DeskName);
 
             SetBold();
-            if (!Order.Info.Remark.IsEmpty())
+            if (!(Order.Info?.Remark).IsEmpty())
             {
                 Add("备注：" + Order.Info.Remark);
             }

@@ -25,7 +25,7 @@ public class StorePrintPart : PrintPart<StoreOrderDto, StoreOrderGoodDto>
         this.SetLeft();
         this.Add($"餐桌：" + this.PrintOption.DeskName);
         this.SetBold();
-        this.Add($"备注：" + this.Order.Info.Remark);
+        this.Add($"备注：" + this.Order.Info?.Remark);
         this.SetUnBold();
         this.SetFontSize(1);
         this.Add($"今日流水：{this.Order.DayNo}");

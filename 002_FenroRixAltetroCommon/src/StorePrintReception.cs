@@ -20,7 +20,7 @@ public class StorePrintReception : PrintReception<StoreOrderDto, StoreOrderGoodD
         this.Add($"下单时间：{this.Order.CreatedTime!.Value:yyyy-MM-dd HH:mm:ss}");
         this.Add($"收银员：{this.Order.StaffName}");
         //
-        if (!string.IsNullOrWhiteSpace(this.Order.Info.Remark)) {
+        if (!string.IsNullOrWhiteSpace(this.Order.Info?.Remark)) {
             this.LongitudinalDouble();
             this.Add($"备注：{this.Order.Info.Remark}");
             this.ZoomCancel();
@@ -59,7 +59,7 @@ public class StorePrintReception : PrintReception<StoreOrderDto, StoreOrderGoodD
             this.LongitudinalDouble();
             this.PrintPayment();
             this.ZoomCancel();
-            if (!string.IsNullOrWhiteSpace(Order.Info.PaymentRemark)) {
+            if (!string.IsNullOrWhiteSpace(Order.Info?.PaymentRemark)) {
                 this.Add($"支付备注：{Order.Info.PaymentRemark}");
             }
         }

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System.Collections.Concurrent;
 using StackExchange.Redis;
 using System.Net;
 using System.Net.Http.Headers;
@@ -11,7 +12,7 @@ namespace FenroRix.Altetro.Common
         private static HttpClient _client;
         private static string access_token;
         private static string access_token_mp;
-        private static readonly Dictionary<string, string> mapApiDic = [];
+        private static readonly ConcurrentDictionary<string, string> mapApiDic = new();
 
         /// <summary>
         /// 微信支付私钥
@@ -243,9 +244,13 @@ namespace FenroRix.Altetro.Common
             }.ToJson();
             var content = new StringContent(req);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json", "utf-8");
-            // The body is returned as raw bytes whatever the status, so an error JSON comes back
-            // in place of an image.
-            var response = await (await _client.PostAsync(url, content)).Content.ReadAsByteArrayAsync();
+            // Anything but an image (the API answers errors as JSON) throws with the answer.
+            var res = await _client.PostAsync(url, content);
+            if (res.Content.Headers.ContentType?.MediaType?.StartsWith("image/") != true)
+            {
+                throw new Exception("微信二维码生成错误：" + await res.Content.ReadAsStringAsync());
+            }
+            var response = await res.Content.ReadAsByteArrayAsync();
             return response;
         }
 
@@ -418,6 +423,11 @@ namespace FenroRix.Altetro.Common
             var response = _client.PostAsync(url, req).Result;
             var result = response.Content.ReadAsStringAsync().Result;
             var token = result.ToObject<WechatAccessTokenDto>();
+            // An error answer carries no token; it is not cached or returned.
+            if (token.access_token.IsEmpty())
+            {
+                throw new Exception("微信Token获取错误：" + result);
+            }
             LoggerHelper.Info("wechat token " + appId + ": expires_in " + token.expires_in);
             // CreateTime must be set before caching, because the 90-minute check depends on it.
             token.CreateTime = DateTimeOffset.Now;

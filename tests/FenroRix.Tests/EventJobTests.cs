@@ -216,6 +216,27 @@ public class EventJobTests(DeskHost host)
         Assert.NotEqual(Guid.Empty, Encoding.UTF8.GetString(got!.Body.Span).ToObject<Guid>());
     }
 
+    [Fact]
+    public async Task LiteQueue_BatchStopsAtLimitAndHandlerFaultsLogged()
+    {
+        var queue = new MQLiteClient<int>("desk.tests.lite");
+        var got = new List<int>();
+        Task Take(int a) { got.Add(a); return Task.CompletedTask; }
+        await queue.BatchConsume(Take);
+        got.Clear();
+        foreach (var a in new[] { 1, 2, 3 }) queue.Publish(a);
+        await queue.BatchConsume(Take, 2);
+        Assert.Equal([1, 2], got);
+        await queue.BatchConsume(Take);
+        Assert.Equal([1, 2, 3], got);
+
+        var fault = $"fault {Guid.NewGuid()}";
+        var log = $"logs/{DateTimeOffset.Now:yyyy-MM-dd}_err.log";
+        queue.Subscribe(1, _ => Task.FromException(new Exception(fault)));
+        queue.Publish(4);
+        await Until(() => Task.FromResult(File.Exists(log) && File.ReadAllText(log).Contains(fault)));
+    }
+
     [Theory]
     [InlineData(Eating, Ordering, Eating)]
     [InlineData(Ordering, Submit, Submit)]

@@ -4,7 +4,9 @@ using FenroRix.BrideTro.Core;
 using Furion.DatabaseAccessor;
 using Furion.Logging.Extensions;
 using Mapster;
+using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace FenroRix.Tests;
@@ -127,6 +129,24 @@ public class HttpJobTests(DeskHost host)
         Assert.Equal("1.0.0", (string?)(await host.GetJson("api/client/cashierVersion"))["data"]);
         var soft = await File.ReadAllBytesAsync("../stubs/CloudApi/download/client/dorbetor-cashier.exe");
         Assert.Equal(soft, await host.Client.GetByteArrayAsync("api/client/cashierSoft"));
+    }
+
+    [Fact]
+    public void Settings_ReadFromWorkingDirectory()
+    {
+        var (back, dir) = (Environment.CurrentDirectory, Directory.CreateTempSubdirectory().FullName);
+        Environment.CurrentDirectory = dir;
+        try
+        {
+            File.WriteAllText("desk-setting.json", "{\"RedisConnection\":\"here\"}");
+            var load = typeof(SettingHelper).GetMethod("LoadJsonFile", BindingFlags.NonPublic | BindingFlags.Static)!;
+            Assert.Equal("here", ((IConfigurationRoot)load.Invoke(null, null)!)["RedisConnection"]);
+        }
+        finally
+        {
+            Environment.CurrentDirectory = back;
+            Directory.Delete(dir, true);
+        }
     }
 
     [Fact]

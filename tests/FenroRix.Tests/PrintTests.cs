@@ -13,13 +13,14 @@ public class PrintTests
     static readonly Guid Rice = Guid.NewGuid(), Pork = Guid.NewGuid();
     static readonly string CutAll = Gbk.GetString(PrintCmd.FeedPaperCutAll());
 
+    /// <summary>An order without its optional Info.</summary>
     static PrintContentDto<StoreOrderDto> Content() => new()
     {
         Title = "测试门店", DeskName = "A1", StaffName = "小王", Mode = PrintMode.Payment,
         Content = new StoreOrderDto
         {
             DayNo = 7, CreatedTime = DateTimeOffset.Now, StaffName = "小王", DeskName = "A1",
-            OriginalCost = 41, ReceiveCost = 36, MealCost = 5, Info = new StoreOrderInfo(),
+            OriginalCost = 41, ReceiveCost = 36, MealCost = 5,
             Payments = [new() { PaymentName = "微信", Cost = 36 }],
             Goods =
             [
