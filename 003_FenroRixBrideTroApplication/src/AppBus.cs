@@ -172,6 +172,12 @@ public class AppBus : IEventSubscriber, ISingleton
         {
             var repo = scope.ServiceProvider.GetService<IRepository<StoreOrder>>();
             var on = await repo.FirstOrDefaultAsync(a => a.Id == dto.Id);
+            // An order never saved here has nothing to mark; the payment is still broadcast.
+            if (on == null)
+            {
+                return;
+            }
+
             // Marking the order Finished makes later ServiceOrderChange and ServiceOrderSubmit
             // events for it be ignored.
             on.OrderStatus = StoreOrderStatus.Settled;
@@ -328,7 +334,7 @@ public class AppBus : IEventSubscriber, ISingleton
         var goods = new List<StoreOrderGoodDto>();
         dto.Goods?.ForEach(good =>
         {
-            var fd = localOrder.Goods.FirstOrDefault(a => a.Id == good.Id);
+            var fd = localOrder.Goods?.FirstOrDefault(a => a.Id == good.Id);
             // A server item is used unless the local copy has a status sharing a bit with 26. In
             // that case the local item wins.
             if (fd == null || ((int)fd.Status & 26) == 0)
@@ -437,7 +443,6 @@ public class AppBus : IEventSubscriber, ISingleton
         dto.DayNo = localOrder.DayNo;
         dto.StaffId = localOrder.StaffId;
         dto.StaffName = localOrder.StaffName;
-        dbOrder.Data = dto.ToJson();
 
         dto.Goods.ForEach(good =>
         {
@@ -476,5 +481,8 @@ public class AppBus : IEventSubscriber, ISingleton
         {
             localOrder.Goods.Remove(a);
         });
+        // The merged local goods are what is stored.
+        dto.Goods = localOrder.Goods;
+        dbOrder.Data = dto.ToJson();
     }
 }

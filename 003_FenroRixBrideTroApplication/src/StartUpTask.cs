@@ -75,9 +75,12 @@ internal class StartUpTask : BackgroundService
                 $"远程服务错误：{ex}".LogError();
             }
 
-            // Runs even when the remote fetch above failed, so the store id and the locally saved
-            // context and voice setting are still published.
-            GlobalData.SetStoreId(Guid.Parse(storeId));
+            // Runs even when the remote fetch above failed, so the store id (when it is a Guid) and
+            // the locally saved context and voice setting are still published.
+            if (Guid.TryParse(storeId, out var id))
+            {
+                GlobalData.SetStoreId(id);
+            }
             GlobalData.SetContext(context);
             GlobalData.SetVoiceSetting(voiceSetting);
         }

@@ -70,6 +70,10 @@ public class EventJobTests(DeskHost host)
         dto.DayNo = 77;
         await Bus<AppBus>().ServiceOrderChange(On(EventBusType.ServiceOrderChange, dto));
         Assert.Equal(row.Data, (await Row(dto.Id))!.Data);
+
+        // A payment for an order this desk never saved still reaches the cashiers.
+        var unsaved = Order(Eating);
+        await Heard("PaySuccessEvent", unsaved.Id.ToString()!, () => MQClients.OrderPaysuccess.Publish(unsaved));
     }
 
     [Fact]
@@ -86,12 +90,15 @@ public class EventJobTests(DeskHost host)
         Assert.Contains(ok.Id.ToString()!, await cloud.GetStringAsync($"http://127.0.0.1:5401/api/client/orders/{DeskHost.StoreId}"));
         Assert.Equal((false, 1), ((await Row(bad.Id))!.Uploaded, await Fails(bad.Id)));
 
-        // Once the cloud accepts the order, the retry uploads it and drops the record.
+        // Once the cloud accepts the order, the retry uploads it and drops the record; an older
+        // record whose order is gone is dropped too and holds nothing up.
         bad.StoreId = DeskHost.StoreId;
         await host.Use<IRepository<StoreOrder>>(async r => { (await r.FirstOrDefaultAsync(a => a.Id == bad.Id))!.Data = bad.ToJson(); await r.SaveNowAsync(); });
+        var gone = new WriteFailOrder { Id = Guid.NewGuid(), OrderId = Guid.NewGuid(), CreatedTimeStamp = 0 };
+        await host.Use<IRepository<WriteFailOrder>>(r => r.InsertNowAsync(gone));
         var task = new OrderUploadTask();
         await task.StartAsync(default);
-        await Until(async () => await Row(bad.Id) is { Uploaded: true } && await Fails(bad.Id) == 0);
+        await Until(async () => await Row(bad.Id) is { Uploaded: true } && await Fails(bad.Id) + await Fails(gone.OrderId) == 0);
         await task.StopAsync(default);
     }
 
@@ -186,6 +193,13 @@ public class EventJobTests(DeskHost host)
         Assert.Equal((true, paid.CreatedTime!.Value.ToTimeStamp()), (row.Uploaded, row.CreatedTimeStamp));
         Assert.Equal(2, (await Data(open.Id)).Goods!.Count);
         Assert.Contains("admin", (await host.Settings(ClientSettingType.DataContext)).Single().Data);
+
+        // A saved store number that is no Guid is logged, and the start-up still ends.
+        await host.Use<IRepository<AppSetting>>(async r => { (await r.FirstOrDefaultAsync(a => a.Type == ClientSettingType.StoreId))!.Data = DeskHost.StoreCode; await r.SaveNowAsync(); });
+        task = new StartUpTask();
+        await task.StartAsync(default);
+        await task.ExecuteTask!;
+        await host.Bind();
     }
 
     [Fact]
@@ -271,6 +285,22 @@ public class EventJobTests(DeskHost host)
         Assert.Equal((5, "小李"), (data.DayNo, data.StaffName));
         Assert.Equal([(served.Id, 1, G.Ordered), (pending.Id, 3, G.Ordered), (cloud.Goods[2].Id, 1, G.Returned), (added.Id, 1, G.Added)],
             data.Goods!.Select(a => (a.Id, a.Quantity, a.Status)));
+
+        // A stored copy without goods takes the cloud's.
+        var bare = Order(Eating);
+        bare.Goods = null;
+        await Seed(bare);
+        bare.Goods = [Good(Chicken, G.Ordered)];
+        await Bus<AppBus>().ServiceOrderChange(On(EventBusType.ServiceOrderChange, bare));
+        Assert.Single((await Data(bare.Id)).Goods!);
+
+        // A Used order keeps its local goods: Handling stays, a pending item the incoming copy lacks goes, a new one is added.
+        StoreOrderGoodDto handling = Good(Chicken, G.Handling), kept = Good(Rice, G.Ordered), left = Good(Rice, G.Ordering), fresh = Good(Rice, G.Ordering);
+        var row = Order(Eating, handling, kept, left).Adapt<StoreOrder>();
+        var incoming = Order(Submit, Good(Chicken, G.Ordering), fresh);
+        incoming.Goods![0].Id = handling.Id;
+        AppBus.HandleLocalDto(row, incoming);
+        Assert.Equal([(handling.Id, G.Handling), (kept.Id, G.Ordered), (fresh.Id, G.Ordering)], row.Data.ToObject<StoreOrderDto>().Goods!.Select(a => (a.Id, a.Status)));
     }
 
     [Fact]

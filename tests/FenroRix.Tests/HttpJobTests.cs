@@ -129,6 +129,18 @@ public class HttpJobTests(DeskHost host)
         Assert.Equal("1.0.0", (string?)(await host.GetJson("api/client/cashierVersion"))["data"]);
         var soft = await File.ReadAllBytesAsync("../stubs/CloudApi/download/client/dorbetor-cashier.exe");
         Assert.Equal(soft, await host.Client.GetByteArrayAsync("api/client/cashierSoft"));
+
+        // A package the cloud does not serve is an error, not an empty download.
+        var served = "../stubs/CloudApi/bin/Debug/net10.0/download/client/dorbetor-cashier.exe";
+        File.Move(served, served + ".away");
+        try
+        {
+            Assert.False((bool)(await host.GetJson("api/client/cashierSoft"))["succeeded"]!);
+        }
+        finally
+        {
+            File.Move(served + ".away", served);
+        }
     }
 
     [Fact]

@@ -53,6 +53,13 @@ public class OrderUploadTask : BackgroundService
                 // Each order is saved as uploaded right after its own upload, so a later failure
                 // does not undo earlier successes.
                 var order = await repoOrder.FirstOrDefaultAsync(a => a.Id == item.OrderId);
+                // A record whose order is gone has nothing left to upload.
+                if (order == null)
+                {
+                    deleteRecord.Add(item);
+                    continue;
+                }
+
                 var dto = order.Data.ToObject<StoreOrderDto>();
                 try
                 {
@@ -61,13 +68,13 @@ public class OrderUploadTask : BackgroundService
                     await repoOrder.SaveNowAsync();
                     deleteRecord.Add(item);
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    $"重新上传失败【{item.OrderId}】：{ex}".LogError();
                 }
             }
 
-            // Records are removed only for orders that uploaded in this pass.
+            // Records are removed only for orders that uploaded in this pass or are gone.
             if (deleteRecord.Count > 0)
             {
                 await repo.DeleteNowAsync(deleteRecord);

@@ -42,6 +42,7 @@ public class UpgradeTask:BackgroundService
 
             using var httpClient = new HttpClient();
             var response = await httpClient.GetAsync(url, stoppingToken);
+            response.EnsureSuccessStatusCode();
             var readStream = await response.Content.ReadAsStreamAsync();
             var filebyte = new byte[readStream.Length];
             await readStream.ReadAsync(filebyte);
@@ -69,6 +70,7 @@ public class UpgradeTask:BackgroundService
         }
         using var httpClient = new HttpClient();
         var response = await httpClient.GetAsync(url);
+        response.EnsureSuccessStatusCode();
         var readStream = await response.Content.ReadAsStreamAsync();
         var filebyte = new byte[readStream.Length];
         await readStream.ReadAsync(filebyte);
