@@ -6,5 +6,5 @@ scripts/hosts.sh
 dotnet build FenroRix.slnx -v q -nologo
 scripts/cloudapi.sh
 # Common's SettingHelper reads *setting*.json from the working directory.
-cd 001_Entry
+cd FenroRix.BrideTro.Web.Entry
 exec dotnet run --no-build

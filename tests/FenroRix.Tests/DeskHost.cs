@@ -17,7 +17,7 @@ namespace FenroRix.Tests;
 [CollectionDefinition("desk")]
 public class DeskCollection : ICollectionFixture<DeskHost>;
 
-/// <summary>The one desk service of the test run (Furion's App state is static), on a fresh SQLite file, from 001_Entry as start.sh runs it.</summary>
+/// <summary>The one desk service of the test run (Furion's App state is static), on a fresh SQLite file, from FenroRix.BrideTro.Web.Entry as start.sh runs it.</summary>
 public sealed class DeskHost : IDisposable
 {
     /// <summary>The stand-in's store (stubs/CloudApi/data.json).</summary>
@@ -33,7 +33,7 @@ public sealed class DeskHost : IDisposable
     {
         var dir = new DirectoryInfo(AppContext.BaseDirectory);
         while (!File.Exists(Path.Combine(dir.FullName, "FenroRix.slnx"))) dir = dir.Parent!;
-        var entry = Path.Combine(dir.FullName, "001_Entry");
+        var entry = Path.Combine(dir.FullName, "FenroRix.BrideTro.Web.Entry");
         Directory.SetCurrentDirectory(entry);
         var db = Path.Combine(Path.GetTempPath(), "fenrorix-tests.db");
         File.Delete(db);
