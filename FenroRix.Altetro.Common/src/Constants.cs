@@ -734,22 +734,22 @@ public enum OutOrderStatus
     /// <summary>
     /// 无效订单（已取消、异常、未支付、已关闭、订单超时）
     /// </summary>
-    Invalid = 2 | 32 | 256 | 1024 | 4096,
+    Invalid = Cancel | Exception | NotPay | Close | Overtime,
 
     /// <summary>
     /// 有效订单（已支付、商户已接单、配送员已接单、配送中、配送完成、已完成、已评价、已撤单）
     /// </summary>
-    Valid = 1 | 16 | 8 | 4 | 128 | 64 | 512 | 2048,
+    Valid = Payed | Distribution | DistributorReceipt | Receipted | Finish | Achieve | Appraised | CallOff,
 
     /// <summary>
     /// 可退订单（已支付、商户已接单、配送员已接单、配送中）
     /// </summary>
-    CanRefund = 1 | 4 | 8 | 16,
+    CanRefund = Payed | Receipted | DistributorReceipt | Distribution,
 
     /// <summary>
     /// 有效的未完成订单
     /// </summary>
-    Unfinish = 1 | 4 | 8 | 16 | 2048
+    Unfinish = Payed | Receipted | DistributorReceipt | Distribution | CallOff
 }
 
 /// <summary>
