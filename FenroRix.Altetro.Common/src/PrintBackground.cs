@@ -17,7 +17,7 @@ where TGood : BaseOrderGoodDto
         {
             if (good.Setmeal.IsEmpty())
             {
-                if (!IsConainer(good.GoodId)) return;
+                if (!IsContainer(good.GoodId)) return;
                 GoodContents.Add(new PrintGoodContent
                 {
                     Name = good.Name,
@@ -30,7 +30,7 @@ where TGood : BaseOrderGoodDto
 
             good.Setmeal.ForEach(child =>
             {
-                if (!IsConainer(child.Id)) return;
+                if (!IsContainer(child.Id)) return;
                 // The child name gets the parent name in brackets. Description, Quantity and
                 // Remark are taken from the parent.
                 GoodContents.Add(new PrintGoodContent
@@ -79,7 +79,7 @@ where TGood : BaseOrderGoodDto
     /// Every entry is parsed on each call. A non-Guid entry throws FormatException, and a null
     /// GoodIds throws as well.
     /// </summary>
-    protected bool IsConainer(Guid id)
+    protected bool IsContainer(Guid id)
     {
         return Printer.Info.GoodIds.Any(a => Guid.Parse(a) == id);
     }

@@ -1,7 +1,7 @@
 namespace FenroRix.Altetro.Common;
 
 /// <summary>
-/// IsConainer parses each GoodIds entry with Guid.Parse, so every entry must be valid Guid text.
+/// IsContainer parses each GoodIds entry with Guid.Parse, so every entry must be valid Guid text.
 /// </summary>
 public class PrinterInfo
 {
