@@ -96,7 +96,7 @@ public abstract class PrintBase<TOrder, TGood>
         // Children print at size 1, then the caller's size is restored.
         var size = FontSize;
         SetFontSize();
-        good.Setmeal.ForEach(by => { Add("  - " + by.Name); });
+        good.Setmeal.ForEach(setmeal => { Add("  - " + setmeal.Name); });
         SetFontSize(size);
     }
 
