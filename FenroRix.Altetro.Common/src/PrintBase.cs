@@ -76,7 +76,7 @@ public abstract class PrintBase<TOrder, TGood>
         var name = good.Name;
         if (!string.IsNullOrEmpty(good.Description)) name = name + "(" + good.Description + ")";
 
-        var firstExpected = "*" + Convert.ToDouble(good.Quantity);
+        var firstExpected = "*" + good.Quantity;
         // The line total is rounded to one decimal.
         var actualCost = Math.Round(good.ActualCost * good.Quantity, 1).ToString();
 
