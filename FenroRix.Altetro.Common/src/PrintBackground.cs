@@ -48,15 +48,15 @@ where TGood : BaseOrderGoodDto
     {
         // The size set here is left on, and the footer or Send resets it.
         SetFontSize(2);
-        var first = content.Name;
+        var name = content.Name;
         if (!content.Description.IsEmpty())
         {
-            first = content.Name + "(" + content.Description + ")";
+            name = content.Name + "(" + content.Description + ")";
         }
 
-        var firstExpected = "*" + content.Quantity;
+        var quantity = "*" + content.Quantity;
         // The quantity goes on the left and the name on the right, e.g. "*2" and "Rice(large)".
-        LeftRightLine(firstExpected, first, true);
+        LeftRightLine(quantity, name, true);
         if (!string.IsNullOrEmpty(content.Remark))
         {
             Add("备注：" + content.Remark);

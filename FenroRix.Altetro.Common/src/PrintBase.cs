@@ -76,7 +76,7 @@ public abstract class PrintBase<TOrder, TGood>
         var name = good.Name;
         if (!string.IsNullOrEmpty(good.Description)) name = name + "(" + good.Description + ")";
 
-        var firstExpected = "*" + good.Quantity;
+        var quantity = "*" + good.Quantity;
         // The line total is rounded to one decimal.
         var actualCost = Math.Round(good.ActualCost * good.Quantity, 1).ToString();
 
@@ -84,9 +84,9 @@ public abstract class PrintBase<TOrder, TGood>
 
         // Spaces pad quantity plus total to 6 characters, e.g. "*1" and "8" gives "*1   8". When
         // the parts already reach 6 characters, no space is added.
-        for (var i = 0; i < 6 - firstExpected.Length - actualCost.Length; i++) actualCostSpace += " ";
+        for (var i = 0; i < 6 - quantity.Length - actualCost.Length; i++) actualCostSpace += " ";
 
-        actualCost = $"{firstExpected}{actualCostSpace}{actualCost}";
+        actualCost = $"{quantity}{actualCostSpace}{actualCost}";
 
         LeftRightLine(name, actualCost);
 
