@@ -83,10 +83,10 @@ namespace FenroRix.Altetro.Common
             {
                 // The barcode text is "E" followed by the To58 result in reversed character order.
                 // For example, an encoded "abc" gives "Ecba".
-                var withCodeStr = ImageEx.To58(Order.OrderIdView);
+                var encodedId = ImageEx.To58(Order.OrderIdView);
                 var barcodeReverse = "E";
 
-                withCodeStr.Reverse().ForEach(a =>
+                encodedId.Reverse().ForEach(a =>
                 {
                     barcodeReverse += a;
                 });
@@ -98,10 +98,10 @@ namespace FenroRix.Altetro.Common
             else if (Order.OrderSource == PlatformOrderSource.Meituan.ToString())
             {
                 // Same layout with prefix "M" and To62.
-                var withCodeStr = ImageEx.To62(Order.OrderIdView);
+                var encodedId = ImageEx.To62(Order.OrderIdView);
                 var barcodeReverse = "M";
 
-                withCodeStr.Reverse().ForEach(a =>
+                encodedId.Reverse().ForEach(a =>
                 {
                     barcodeReverse += a;
                 });
