@@ -117,7 +117,7 @@ namespace FenroRix.Altetro.Common
             {
                 NextLine(2);
                 SetCenter();
-                Add(Number.ToString() ?? "");
+                Add(Number.ToString());
                 SetLeft();
             }
 
