@@ -89,7 +89,7 @@ public static class RedisBus
     /// 新的收款通知
     /// </summary>
     [RedisEvent("NotifyServiceEvent")]
-    public static RedisNotify<RedisMessageDto>? RecevieCashier => GetEvent<RedisNotify<RedisMessageDto>>();
+    public static RedisNotify<RedisMessageDto>? ReceiveCashier => GetEvent<RedisNotify<RedisMessageDto>>();
 
     [RedisEvent("XProcessNotify")]
     public static RedisNotify<XProcessNotifyDto>? XProcessNotify => GetEvent<RedisNotify<XProcessNotifyDto>>();
