@@ -60,9 +60,9 @@ namespace FenroRix.Altetro.Common.Jingdong
         {
             // With key "k", timestamp "t", token "x" and json "{}", this yields
             // "app_keykformatjsonjd_param_json{}timestamptokenxv1.0".
-            var _Temp = $"app_key{appKey}format{format}jd_param_json{jd_param_json}timestamp{timestamp}token{token}v{v}";
+            var text = $"app_key{appKey}format{format}jd_param_json{jd_param_json}timestamp{timestamp}token{token}v{v}";
 
-            return (appSecret + _Temp + appSecret).ToMd5().ToUpper();
+            return (appSecret + text + appSecret).ToMd5().ToUpper();
         }
 
         /// <summary>
