@@ -173,7 +173,7 @@ namespace FenroRix.Altetro.Common.Jingdong
         /// </summary>
         public async Task<List<JdStore>> GetStoresAsync()
         {
-            async Task<List<JdStore>> Member(Dictionary<string, object> param)
+            async Task<List<JdStore>> Next(Dictionary<string, object> param)
             {
                 var result = await SendAsync("/VenderApplicationStationBindingService/getAlreadyAuthStoreInfo", param);
                 
@@ -187,7 +187,7 @@ namespace FenroRix.Altetro.Common.Jingdong
                 if (stores.Count >= 10)
                 {
                     param["pageNum"] = result.SelectToken("result.pageNum").Value<int>();
-                    var data = await Member(param);
+                    var data = await Next(param);
 
                     stores.AddRange(data);
                 }
@@ -195,7 +195,7 @@ namespace FenroRix.Altetro.Common.Jingdong
                 return stores;
             }
 
-            return await Member(new Dictionary<string, object>
+            return await Next(new Dictionary<string, object>
             {
                 ["pageSize"] = 10,
                 ["pageNum"] = null,
