@@ -128,7 +128,7 @@ namespace FenroRix.Altetro.Common.Jingdong
         /// <summary>
         /// Walks every page for one store by cursor and returns all products in one list.
         /// </summary>
-        public async Task<List<JdProduct>> GetGoodsAsync(string stopCode)
+        public async Task<List<JdProduct>> GetGoodsAsync(string stationNo)
         {
             async Task<List<JdProduct>> Next(Dictionary<string, object> param)
             {
@@ -158,7 +158,7 @@ namespace FenroRix.Altetro.Common.Jingdong
             return await Next(new Dictionary<string, object>
             {
                 ["pageSize"] = 10,
-                ["stationNo"] = stopCode,
+                ["stationNo"] = stationNo,
                 ["searchAfterId"] = null
             });
         }
