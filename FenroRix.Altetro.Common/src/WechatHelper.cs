@@ -184,7 +184,7 @@ namespace FenroRix.Altetro.Common
         /// 生成HTTP请求头
         /// </summary>
         /// <returns></returns>
-        private static string GenerateCertificates(string method, string path, string jsonBody = null)
+        private static string GenerateAuthorization(string method, string path, string jsonBody = null)
         {
             var mch_id = SettingHelper.Wechat.PayNumber;  // 商户号
             var nonce_str = Guid.NewGuid().ToString().Replace("-", "").ToString();
@@ -332,7 +332,7 @@ namespace FenroRix.Altetro.Common
             }
             // 获取平台证书列表
             var url = "https://api.mch.weixin.qq.com/v3/certificates";
-            var authorization = GenerateCertificates("GET", "/v3/certificates");
+            var authorization = GenerateAuthorization("GET", "/v3/certificates");
             var req = new HttpRequestMessage(HttpMethod.Get, url);
             req.Headers.TryAddWithoutValidation("Authorization", authorization);
             req.Headers.TryAddWithoutValidation("Accept", "application/json");
@@ -451,7 +451,7 @@ namespace FenroRix.Altetro.Common
             {
                 NullValueHandling = NullValueHandling.Ignore
             });
-            var authorization = GenerateCertificates("POST", path, body);
+            var authorization = GenerateAuthorization("POST", path, body);
             var request = new StringContent(body);
             request.Headers.ContentType = new MediaTypeHeaderValue("application/json", "utf-8");
             var req = new HttpRequestMessage(HttpMethod.Post, url);
