@@ -373,9 +373,9 @@ namespace FenroRix.Altetro.Common
             var content = new StringContent(req);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json", "utf-8");
             HttpResponseMessage response = await _client.PostAsync(url, content);
-            var reqContent = await response.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
             // 获取ticket
-            WechatTicket ticket = JsonConvert.DeserializeObject<WechatTicket>(reqContent);
+            WechatTicket ticket = JsonConvert.DeserializeObject<WechatTicket>(result);
             return ticket.url;
         }
 
@@ -387,8 +387,8 @@ namespace FenroRix.Altetro.Common
         public static async Task<WechatMpBindingUserDto> GetMpUserInfoAsync(string openId)
         {
             var url = $"https://api.weixin.qq.com/cgi-bin/user/info?access_token={Access_token_mp}&openid={openId}&lang=zh_CN";
-            var req = await _client.GetAsync(url);
-            var content = await req.Content.ReadAsStringAsync();
+            var response = await _client.GetAsync(url);
+            var content = await response.Content.ReadAsStringAsync();
             return content.ToObject<WechatMpBindingUserDto>();
         }
 
