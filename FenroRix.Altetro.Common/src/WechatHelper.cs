@@ -187,7 +187,7 @@ namespace FenroRix.Altetro.Common
         private static string GenerateAuthorization(string method, string path, string jsonBody = null)
         {
             var mch_id = SettingHelper.Wechat.PayNumber;  // 商户号
-            var nonce_str = Guid.NewGuid().ToString().Replace("-", "").ToString();
+            var nonce_str = Guid.NewGuid().ToString().Replace("-", "");
             // ToTimeStamp is in milliseconds here, so dividing by 1000 yields the Unix seconds the
             // signature and header need; 1700000000123 becomes 1700000000.
             var timestamp = DateTimeOffset.Now.ToTimeStamp() / 1000;
