@@ -250,8 +250,7 @@ namespace FenroRix.Altetro.Common
             {
                 throw new Exception("微信二维码生成错误：" + await res.Content.ReadAsStringAsync());
             }
-            var response = await res.Content.ReadAsByteArrayAsync();
-            return response;
+            return await res.Content.ReadAsByteArrayAsync();
         }
 
         /// <summary>
@@ -280,8 +279,7 @@ namespace FenroRix.Altetro.Common
                 data = body
             }.ToJson();
             var content = new StringContent(req, new MediaTypeHeaderValue("application/json", "utf-8"));
-            var response = await(await _client.PostAsync(baseUrl, content)).Content.ReadAsStringAsync();
-            return response;
+            return await (await _client.PostAsync(baseUrl, content)).Content.ReadAsStringAsync();
         }
 
         /// <summary>
