@@ -80,8 +80,7 @@ public static class MQUtil
         // A string type returns the raw UTF-8 text without passing it through JSON.
         if (typeof(T) == typeof(string))
             return (T)(object)Encoding.UTF8.GetString(body.Span);
-        var data = JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(body.Span))!;
-        return data;
+        return JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(body.Span))!;
     }
 
     private static void onMqMessage(IModel model, BasicDeliverEventArgs eventArgs, Func<MQPara, Task> action)
