@@ -56,7 +56,7 @@ namespace FenroRix.Altetro.Common
             PrivateKey = File.ReadAllText(Path.Combine(Environment.CurrentDirectory, "certs", "apiclient_key.pem"));
         }
 
-        #region 微信 leave
+        #region 微信
 
         /// <summary>
         /// 微信登录
