@@ -18,12 +18,12 @@ namespace FenroRix.BrideTro.Application;
 /// </summary>
 public class AppBus : IEventSubscriber, ISingleton
 {
-    private readonly ILogger<AppBus> ds;
+    private readonly ILogger<AppBus> _logger;
 
     /// <inheritdoc />
     public AppBus(ILogger<AppBus> logger)
     {
-        ds = logger;
+        _logger = logger;
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class AppBus : IEventSubscriber, ISingleton
             }
             catch (Exception e)
             {
-                ds.LogError($"订单上传错误【{dto.Id}， 日流水号: {dto.DayNo}】：" + e.Message);
+                _logger.LogError($"订单上传错误【{dto.Id}， 日流水号: {dto.DayNo}】：" + e.Message);
                 order.Uploaded = false;
                 await repo.InsertAsync(new WriteFailOrder()
                 {
@@ -311,7 +311,7 @@ public class AppBus : IEventSubscriber, ISingleton
                 }
                 catch (Exception e)
                 {
-                    ds.LogError(e, "订单保存出现错误");
+                    _logger.LogError(e, "订单保存出现错误");
                 }
             }
         });
