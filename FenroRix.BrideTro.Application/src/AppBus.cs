@@ -67,10 +67,10 @@ public class AppBus : IEventSubscriber, ISingleton
             // Any earlier failure record for this order is removed before the retry, so an order
             // has at most one failure record and only while its latest upload failed.
             var repo = scope.ServiceProvider.GetService<IRepository<WriteFailOrder>>();
-            var uq = await repo.FirstOrDefaultAsync(a => a.OrderId == order.Id);
-            if (uq != null)
+            var failRecord = await repo.FirstOrDefaultAsync(a => a.OrderId == order.Id);
+            if (failRecord != null)
             {
-                await repo.DeleteAsync(uq);
+                await repo.DeleteAsync(failRecord);
                 await repo.SaveNowAsync();
             }
 
@@ -113,9 +113,9 @@ public class AppBus : IEventSubscriber, ISingleton
         }
 
         var order = dto.Adapt<StoreOrder>();
-        var lo = GetOrder(order.Id);
+        var storedOrder = GetOrder(order.Id);
         // A finished order is final. Later server changes must not overwrite it.
-        if (lo is { OrderStatus: StoreOrderStatus.Settled })
+        if (storedOrder is { OrderStatus: StoreOrderStatus.Settled })
         {
             return;
         }
@@ -142,8 +142,8 @@ public class AppBus : IEventSubscriber, ISingleton
         }
 
         var order = dto.Adapt<StoreOrder>();
-        var lo = GetOrder(order.Id);
-        if (lo is { OrderStatus: StoreOrderStatus.Settled })
+        var storedOrder = GetOrder(order.Id);
+        if (storedOrder is { OrderStatus: StoreOrderStatus.Settled })
         {
             return;
         }
@@ -171,18 +171,18 @@ public class AppBus : IEventSubscriber, ISingleton
         await Scoped.CreateAsync(async (factory, scope) =>
         {
             var repo = scope.ServiceProvider.GetService<IRepository<StoreOrder>>();
-            var on = await repo.FirstOrDefaultAsync(a => a.Id == dto.Id);
+            var order = await repo.FirstOrDefaultAsync(a => a.Id == dto.Id);
             // An order never saved here has nothing to mark; the payment is still broadcast.
-            if (on == null)
+            if (order == null)
             {
                 return;
             }
 
             // Marking the order Finished makes later ServiceOrderChange and ServiceOrderSubmit
             // events for it be ignored.
-            on.OrderStatus = StoreOrderStatus.Settled;
+            order.OrderStatus = StoreOrderStatus.Settled;
             // With no pay time, the stamp is 0.
-            on.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
+            order.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
             await repo.SaveNowAsync();
         });
 
@@ -212,26 +212,26 @@ public class AppBus : IEventSubscriber, ISingleton
     {
         await Scoped.CreateAsync(async (factory, scope) =>
         {
-            var service = scope.ServiceProvider.GetService<IRepository<StoreOrder>>();
-            var uu = await service.FirstOrDefaultAsync(a => a.Id == order.Id);
-            if (uu == null)
+            var repo = scope.ServiceProvider.GetService<IRepository<StoreOrder>>();
+            var dbOrder = await repo.FirstOrDefaultAsync(a => a.Id == order.Id);
+            if (dbOrder == null)
             {
                 order.CreatedTimeStamp = order.CreatedTime.ToTimeStamp();
                 order.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
-                await service.InsertNowAsync(order);
+                await repo.InsertNowAsync(order);
                 return;
             }
 
-            uu.Uploaded = order.Uploaded;
-            uu.UpdatedTime = DateTimeOffset.Now;
-            uu.StaffId ??= order.StaffId;
-            uu.AccountStaffId ??= order.AccountStaffId;
-            uu.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
+            dbOrder.Uploaded = order.Uploaded;
+            dbOrder.UpdatedTime = DateTimeOffset.Now;
+            dbOrder.StaffId ??= order.StaffId;
+            dbOrder.AccountStaffId ??= order.AccountStaffId;
+            dbOrder.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
             // Applies when the stored order is Used and the incoming status shares a bit with 65.
             // The stored status and local details are kept.
-            if (uu.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & 65) > 0)
+            if (dbOrder.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & 65) > 0)
             {
-                HandleLocalDto(uu, dto);
+                HandleLocalDto(dbOrder, dto);
             }
             else
             {
@@ -241,10 +241,10 @@ public class AppBus : IEventSubscriber, ISingleton
                     dto.OrderStatus = order.OrderStatus;
                 }
 
-                uu.Data = dto.ToJson();
+                dbOrder.Data = dto.ToJson();
             }
 
-            await service.SaveNowAsync();
+            await repo.SaveNowAsync();
         });
     }
 
@@ -334,16 +334,16 @@ public class AppBus : IEventSubscriber, ISingleton
         var goods = new List<StoreOrderGoodDto>();
         dto.Goods?.ForEach(good =>
         {
-            var fd = localOrder.Goods?.FirstOrDefault(a => a.Id == good.Id);
+            var localGood = localOrder.Goods?.FirstOrDefault(a => a.Id == good.Id);
             // A server item is used unless the local copy has a status sharing a bit with 26. In
             // that case the local item wins.
-            if (fd == null || ((int)fd.Status & 26) == 0)
+            if (localGood == null || ((int)localGood.Status & 26) == 0)
             {
                 goods.Add(good);
                 return;
             }
 
-            goods.Add(fd);
+            goods.Add(localGood);
         });
         localOrder.Goods?.ForEach(good =>
         {
@@ -446,15 +446,15 @@ public class AppBus : IEventSubscriber, ISingleton
 
         dto.Goods.ForEach(good =>
         {
-            var fd = localOrder.Goods.FirstOrDefault(a => a.Id == good.Id);
-            if (fd == null)
+            var localGood = localOrder.Goods.FirstOrDefault(a => a.Id == good.Id);
+            if (localGood == null)
             {
                 localOrder.Goods.Add(good);
             }
             else
             {
                 // An item already Handling locally is not set back to Unhandle by the server copy.
-                if (fd.Status == StoreOrderGoodStatus.Handling && good.Status == StoreOrderGoodStatus.Ordering)
+                if (localGood.Status == StoreOrderGoodStatus.Handling && good.Status == StoreOrderGoodStatus.Ordering)
                 {
                     good.Status = StoreOrderGoodStatus.Handling;
                 }
