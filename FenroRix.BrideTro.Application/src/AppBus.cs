@@ -227,9 +227,9 @@ public class AppBus : IEventSubscriber, ISingleton
             dbOrder.StaffId ??= order.StaffId;
             dbOrder.AccountStaffId ??= order.AccountStaffId;
             dbOrder.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
-            // Applies when the stored order is Used and the incoming status shares a bit with 65.
+            // Applies when the stored order is Used and the incoming status shares a bit with UnOrdered.
             // The stored status and local details are kept.
-            if (dbOrder.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & 65) > 0)
+            if (dbOrder.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & (int)StoreOrderStatus.UnOrdered) > 0)
             {
                 HandleLocalDto(dbOrder, dto);
             }
@@ -335,9 +335,9 @@ public class AppBus : IEventSubscriber, ISingleton
         dto.Goods?.ForEach(good =>
         {
             var localGood = localOrder.Goods?.FirstOrDefault(a => a.Id == good.Id);
-            // A server item is used unless the local copy has a status sharing a bit with 26. In
+            // A server item is used unless the local copy has a status sharing a bit with Statistic. In
             // that case the local item wins.
-            if (localGood == null || ((int)localGood.Status & 26) == 0)
+            if (localGood == null || ((int)localGood.Status & (int)StoreOrderGoodStatus.Statistic) == 0)
             {
                 goods.Add(good);
                 return;
@@ -361,9 +361,9 @@ public class AppBus : IEventSubscriber, ISingleton
 
             goods.Add(good);
         });
-        // When the local status shares a bit with 62, pending items are settled: Unhandle becomes
+        // When the local status shares a bit with Ordered, pending items are settled: Unhandle becomes
         // Confirmed and Canceling becomes Canceled.
-        if (((int)localOrder.OrderStatus & 62) > 0)
+        if (((int)localOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
         {
             goods.ForEach(good =>
             {
@@ -383,8 +383,8 @@ public class AppBus : IEventSubscriber, ISingleton
     }
 
     /// <summary>
-    /// Resolves the status on both copies so they end up equal. If the server status is in mask 65,
-    /// a local status in mask 62 wins. If both are in mask 62, the higher value wins. In every
+    /// Resolves the status on both copies so they end up equal. If the server status is in mask UnOrdered,
+    /// a local status in mask Ordered wins. If both are in mask Ordered, the higher value wins. In every
     /// other case the server status wins.
     /// </summary>
     private void StatusHandle(StoreOrderDto localOrder, StoreOrderDto serviceOrder)
@@ -394,9 +394,9 @@ public class AppBus : IEventSubscriber, ISingleton
             return;
         }
 
-        if (((int)serviceOrder.OrderStatus & 65) > 0)
+        if (((int)serviceOrder.OrderStatus & (int)StoreOrderStatus.UnOrdered) > 0)
         {
-            if (((int)localOrder.OrderStatus & 62) > 0)
+            if (((int)localOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
             {
                 serviceOrder.OrderStatus = localOrder.OrderStatus;
             }
@@ -405,9 +405,9 @@ public class AppBus : IEventSubscriber, ISingleton
                 localOrder.OrderStatus = serviceOrder.OrderStatus;
             }
         }
-        else if (((int)serviceOrder.OrderStatus & 62) > 0)
+        else if (((int)serviceOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
         {
-            if (((int)localOrder.OrderStatus & 62) > 0)
+            if (((int)localOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
             {
                 if (serviceOrder.OrderStatus > localOrder.OrderStatus)
                 {

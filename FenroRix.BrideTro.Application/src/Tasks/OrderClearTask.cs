@@ -25,10 +25,10 @@ public class OrderClearTask : BackgroundService
             var repository = scope.ServiceProvider.GetService<IRepository<StoreOrder>>();
             // Keeps seven days: orders created before now minus seven days are candidates.
             var time = UtilEx.ToTimeStamp(DateTimeOffset.Now.AddDays(-7));
-            // Only orders with none of the status bits in mask 67 set, and already uploaded, are
+            // Only orders with none of the status bits in mask Unfinish set, and already uploaded, are
             // deleted.
             var orders = await repository.Where(a => a.CreatedTimeStamp < time)
-            .Where(a => ((int)a.OrderStatus & 67) == 0)
+            .Where(a => ((int)a.OrderStatus & (int)StoreOrderStatus.Unfinish) == 0)
             .Where(a => a.Uploaded).ToListAsync(stoppingToken);
 
             await repository.DeleteAsync(orders!);
