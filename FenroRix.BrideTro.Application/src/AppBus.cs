@@ -178,7 +178,7 @@ public class AppBus : IEventSubscriber, ISingleton
                 return;
             }
 
-            // Marking the order Finished makes later ServiceOrderChange and ServiceOrderSubmit
+            // Marking the order Settled makes later ServiceOrderChange and ServiceOrderSubmit
             // events for it be ignored.
             order.OrderStatus = StoreOrderStatus.Settled;
             // With no pay time, the stamp is 0.
@@ -227,7 +227,7 @@ public class AppBus : IEventSubscriber, ISingleton
             dbOrder.StaffId ??= order.StaffId;
             dbOrder.AccountStaffId ??= order.AccountStaffId;
             dbOrder.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
-            // Applies when the stored order is Used and the incoming status shares a bit with UnOrdered.
+            // Applies when the stored order is Eating and the incoming status shares a bit with UnOrdered.
             // The stored status and local details are kept.
             if (dbOrder.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & (int)StoreOrderStatus.UnOrdered) > 0)
             {
@@ -235,7 +235,7 @@ public class AppBus : IEventSubscriber, ISingleton
             }
             else
             {
-                // A New incoming status never overwrites the status carried in the dto.
+                // An Ordering incoming status never overwrites the status carried in the dto.
                 if (order.OrderStatus != StoreOrderStatus.Ordering)
                 {
                     dto.OrderStatus = order.OrderStatus;
@@ -361,8 +361,8 @@ public class AppBus : IEventSubscriber, ISingleton
 
             goods.Add(good);
         });
-        // When the local status shares a bit with Ordered, pending items are settled: Unhandle becomes
-        // Confirmed and Canceling becomes Canceled.
+        // When the local status shares a bit with Ordered, pending items are settled: Ordering becomes
+        // Ordered and Canceling becomes Returned.
         if (((int)localOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
         {
             goods.ForEach(good =>
@@ -453,7 +453,7 @@ public class AppBus : IEventSubscriber, ISingleton
             }
             else
             {
-                // An item already Handling locally is not set back to Unhandle by the server copy.
+                // An item already Handling locally is not set back to Ordering by the server copy.
                 if (localGood.Status == StoreOrderGoodStatus.Handling && good.Status == StoreOrderGoodStatus.Ordering)
                 {
                     good.Status = StoreOrderGoodStatus.Handling;
@@ -463,7 +463,7 @@ public class AppBus : IEventSubscriber, ISingleton
         var removes = new List<StoreOrderGoodDto>();
         localOrder.Goods.ForEach(good =>
         {
-            // Local items that are still Unhandle and missing from the server copy are dropped.
+            // Local items that are still Ordering and missing from the server copy are dropped.
             // Items in any other status are kept.
             if (good.Status != StoreOrderGoodStatus.Ordering)
             {

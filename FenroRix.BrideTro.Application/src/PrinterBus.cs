@@ -225,7 +225,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
                 {
                     if(content.Content is StoreOrderDto so)
                     {
-                        // Only goods whose id is in the KitchenTag options are forwarded, and
+                        // Only goods whose id is in the TagPrint options are forwarded, and
                         // refunded store-order goods are left out.
                         var goods = so.Goods.Where(a=>options.Any(b=>b.Id == a.GoodId)).Where(a => a.Status != StoreOrderGoodStatus.Returned);
                         if (goods.Any())
