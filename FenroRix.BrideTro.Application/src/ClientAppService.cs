@@ -10,10 +10,10 @@ namespace FenroRix.BrideTro.Application
 {
     public class ClientAppService: IDynamicApiController
     {
-        private IClientService  dp;
+        private IClientService  clientService;
         public ClientAppService(IClientService service)
         {
-            dp = service;
+            clientService = service;
         }
 
         [HttpPost("login")]
@@ -32,13 +32,13 @@ namespace FenroRix.BrideTro.Application
         [HttpGet("orders")]
         public async Task<List<StoreOrderDto>?> GetOrders()
         {
-            return await dp.GetOrdersAsync();
+            return await clientService.GetOrdersAsync();
         }
 
         [HttpPost("orders")]
         public async Task<List<StoreOrderDto>?> GetOrders(SearchStoreOrderDto dto)
         {
-            return await dp.GetOrdersAsync(dto);
+            return await clientService.GetOrdersAsync(dto);
         }
 
 
@@ -96,7 +96,7 @@ namespace FenroRix.BrideTro.Application
         [HttpPost("voice")]
         public async Task SaveVoiceSetting(VoiceNotificationSetting dto)
         {
-            await dp.SaveVoiceSettingAsync(dto);
+            await clientService.SaveVoiceSettingAsync(dto);
             GlobalData.SetVoiceSetting(dto);
             await NotifyCashier.PublishAsync(new RedisMessageDto(RedisNotifyType.VoiceSettingUpdate, dto));
         }
