@@ -64,9 +64,7 @@ namespace FenroRix.BrideTro.Application
         [HttpGet("cashierSoft")]
         public async Task<FileResult?> CashierSoft()
         {
-            var res = new FileStreamResult(new MemoryStream(await UpgradeTask.GetCashierSoft()), "application/x-msdownload");
-
-            return res;
+            return new FileStreamResult(new MemoryStream(await UpgradeTask.GetCashierSoft()), "application/x-msdownload");
         }
 
 
