@@ -11,20 +11,20 @@ namespace FenroRix.BrideTro.Application
 {
     public class SystemService : ISystemService , Furion.DependencyInjection.IScoped,IPrivateDependency
     {
-        private IRepository<AppSetting> dx;
+        private IRepository<AppSetting> settings;
 
         public SystemService(IRepository<AppSetting> repository)
         {
-            dx = repository;
+            settings = repository;
         }
         public async Task<List<AppSetting>> GetAppSettingAsync()
         {
-            return await dx.AsQueryable().ToListAsync();
+            return await settings.AsQueryable().ToListAsync();
         }
         public async Task SaveStoreIdAsync(Guid id)
         {
             // The id is compared in lower case, so the same id in another case writes nothing.
-            await SaveSettingAsync(dx, ClientSettingType.StoreId, id.ToString().ToLower());
+            await SaveSettingAsync(settings, ClientSettingType.StoreId, id.ToString().ToLower());
         }
         /// <summary>
         /// Stores the context as JSON in a single row; an unchanged JSON string skips the write and
@@ -32,13 +32,13 @@ namespace FenroRix.BrideTro.Application
         /// </summary>
         public async Task SaveContextDataAsync(ContextDataDto dto)
         {
-            await SaveSettingAsync(dx, ClientSettingType.DataContext, dto.ToJson());
+            await SaveSettingAsync(settings, ClientSettingType.DataContext, dto.ToJson());
         }
 
-        internal static async Task SaveSettingAsync(IRepository<AppSetting> dx, ClientSettingType type, string data)
+        internal static async Task SaveSettingAsync(IRepository<AppSetting> settings, ClientSettingType type, string data)
         {
             // Each setting type is kept as a single row, found by its type.
-            var line = await dx.FirstOrDefaultAsync(a => a.Type == type);
+            var line = await settings.FirstOrDefaultAsync(a => a.Type == type);
             if (line == null)
             {
                 line = new AppSetting()
@@ -48,7 +48,7 @@ namespace FenroRix.BrideTro.Application
                     Data = data
                 };
                 // The first save inserts the row and returns without updating UpdatedTime.
-                await dx.InsertNowAsync(line);
+                await settings.InsertNowAsync(line);
                 return;
             }
             if (data == line.Data)
@@ -58,7 +58,7 @@ namespace FenroRix.BrideTro.Application
             line.Data = data;
             line.UpdatedTime = DateTimeOffset.Now;
 
-            await dx.SaveNowAsync();
+            await settings.SaveNowAsync();
         }
     }
 }
