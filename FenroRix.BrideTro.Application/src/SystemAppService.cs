@@ -35,7 +35,7 @@ namespace FenroRix.BrideTro.Application
             await systemService.SaveStoreIdAsync(id);
             await systemService.SaveContextDataAsync(result);
             // The in-memory values are set only after both database saves succeed.
-            GlobalData.SetStoreId(id); ;
+            GlobalData.SetStoreId(id);
             GlobalData.SetContext(result);
         }
     }
