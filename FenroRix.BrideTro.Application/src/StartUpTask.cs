@@ -68,7 +68,7 @@ internal class StartUpTask : BackgroundService
                 // fetch throws, the local copy is kept.
                 await service.SaveContextDataAsync(serverConfig);
                 context = serverConfig;
-                await doss();
+                await SyncServerOrdersAsync();
             }
             catch (Exception ex)
             {
@@ -85,10 +85,10 @@ internal class StartUpTask : BackgroundService
             GlobalData.SetVoiceSetting(voiceSetting);
         }
 
-        async Task doss()
+        async Task SyncServerOrdersAsync()
         {
             var repo = Furion.App.GetService<Furion.DatabaseAccessor.IRepository<StoreOrder>>();
-            // storeId is known to be non-empty here because doss is only called from the else
+            // storeId is known to be non-empty here because SyncServerOrdersAsync is only called from the else
             // branch.
             var orders = (await RequestHelper.GetOrdersAsync(Guid.Parse(storeId!)));
             foreach (var dto in orders)
