@@ -97,9 +97,7 @@ namespace FenroRix.BrideTro.Core
                 throw new Exception(re.Errors);
             }
 
-         var v=   txt.ToObject<ResponseDto<T>>();
-
-            return v.Data;
+            return txt.ToObject<ResponseDto<T>>().Data;
 
         }
     }
