@@ -90,11 +90,11 @@ namespace FenroRix.BrideTro.Core
         {
             string txt = await msg.Content.ReadAsStringAsync();
 
-            var re = txt.ToObject<ResponseDto<object>>();
+            var result = txt.ToObject<ResponseDto<object>>();
 
-            if (!re.Succeeded)
+            if (!result.Succeeded)
             {
-                throw new Exception(re.Errors);
+                throw new Exception(result.Errors);
             }
 
             return txt.ToObject<ResponseDto<T>>().Data;
