@@ -143,10 +143,10 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
 
             printers.ToList().ForEach(printer =>
             {
-                var cfg = dto.GetBytes(printer.Format.ToPrintFormat());
+                var bytes = dto.GetBytes(printer.Format.ToPrintFormat());
                 try
                 {
-                    PrintUtil.Send(printer, cfg);
+                    PrintUtil.Send(printer, bytes);
                 }
                 catch (Exception ex)
                 {
@@ -156,7 +156,7 @@ public class PrinterBus : IEventSubscriber,ISingleton, IPrivateDependency
                     Task.Delay(2000).Wait();
                     try
                     {
-                        PrintUtil.Send(printer, cfg);
+                        PrintUtil.Send(printer, bytes);
                     }catch(Exception e2)
                     {
                         logger.LogError(e2, "交班打印二次错误，记录打印失败信息");
