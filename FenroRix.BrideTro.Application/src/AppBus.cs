@@ -227,7 +227,8 @@ public class AppBus : IEventSubscriber, ISingleton
             dbOrder.StaffId ??= order.StaffId;
             dbOrder.AccountStaffId ??= order.AccountStaffId;
             dbOrder.PayTimeStamp = dto.PayTime?.ToTimeStamp() ?? 0;
-            // Applies when the stored order is Eating and the incoming status shares a bit with UnOrdered.
+            // Applies when the stored order is Eating and the incoming status shares a bit with
+            // UnOrdered.
             // The stored status and local details are kept.
             if (dbOrder.OrderStatus == StoreOrderStatus.Eating && ((int)order.OrderStatus & (int)StoreOrderStatus.UnOrdered) > 0)
             {
@@ -335,8 +336,8 @@ public class AppBus : IEventSubscriber, ISingleton
         dto.Goods?.ForEach(good =>
         {
             var localGood = localOrder.Goods?.FirstOrDefault(a => a.Id == good.Id);
-            // A server item is used unless the local copy has a status sharing a bit with Statistic. In
-            // that case the local item wins.
+            // A server item is used unless the local copy has a status sharing a bit with
+            // Statistic. In that case the local item wins.
             if (localGood == null || ((int)localGood.Status & (int)StoreOrderGoodStatus.Statistic) == 0)
             {
                 goods.Add(good);
@@ -361,8 +362,8 @@ public class AppBus : IEventSubscriber, ISingleton
 
             goods.Add(good);
         });
-        // When the local status shares a bit with Ordered, pending items are settled: Ordering becomes
-        // Ordered and Canceling becomes Returned.
+        // When the local status shares a bit with Ordered, pending items are settled: Ordering
+        // becomes Ordered and Canceling becomes Returned.
         if (((int)localOrder.OrderStatus & (int)StoreOrderStatus.Ordered) > 0)
         {
             goods.ForEach(good =>
@@ -383,9 +384,9 @@ public class AppBus : IEventSubscriber, ISingleton
     }
 
     /// <summary>
-    /// Resolves the status on both copies so they end up equal. If the server status is in mask UnOrdered,
-    /// a local status in mask Ordered wins. If both are in mask Ordered, the higher value wins. In every
-    /// other case the server status wins.
+    /// Resolves the status on both copies so they end up equal. If the server status is in mask
+    /// UnOrdered, a local status in mask Ordered wins. If both are in mask Ordered, the higher value
+    /// wins. In every other case the server status wins.
     /// </summary>
     private void StatusHandle(StoreOrderDto localOrder, StoreOrderDto serviceOrder)
     {

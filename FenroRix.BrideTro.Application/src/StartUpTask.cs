@@ -88,8 +88,8 @@ internal class StartUpTask : BackgroundService
         async Task SyncServerOrdersAsync()
         {
             var repo = Furion.App.GetService<Furion.DatabaseAccessor.IRepository<StoreOrder>>();
-            // storeId is known to be non-empty here because SyncServerOrdersAsync is only called from the else
-            // branch.
+            // storeId is known to be non-empty here because SyncServerOrdersAsync is only called
+            // from the else branch.
             var orders = (await RequestHelper.GetOrdersAsync(Guid.Parse(storeId!)));
             foreach (var dto in orders)
             {
